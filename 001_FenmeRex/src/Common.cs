@@ -7,7 +7,6 @@ using System.IO;
 using System.Collections;
 using FenmeRex.DataAccess.Components;
 using Microsoft.VisualBasic;
-using Antlr3.ST;
 namespace FenmeRex
 {
     #region 读取配置文件（AppCfg），（TemplateCfg）

@@ -408,7 +408,7 @@ namespace FenmeRex
                     {
                         // The default literal is "0." followed by the output of Common.BuildZero
                         // for the scale, and then "f".
-                        netDefaultValue = string.Format("0.{0}f", FenmeRex.Common.BuildZero(Convert.ToInt32(tc.Colume_Scale)));
+                        netDefaultValue = string.Format("0.{0}f", Common.BuildZero(Convert.ToInt32(tc.Colume_Scale)));
                         scriptCheck_title = @"title=""请输入{0}~float{1}""";
                         scriptCheck = string.Format(scriptCheck_title, tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");
                         scriptCheckSearch = scriptCheck.Replace("!", "");
@@ -452,7 +452,7 @@ namespace FenmeRex
                 case "decimal":
                     if (tc.Colume_Scale != "0")
                     {
-                        netDefaultValue = string.Format("0.{0}f", FenmeRex.Common.BuildZero(Convert.ToInt32(tc.Colume_Scale)));
+                        netDefaultValue = string.Format("0.{0}f", Common.BuildZero(Convert.ToInt32(tc.Colume_Scale)));
                         scriptCheck_title = @"title=""请输入{0}~float{1}""";
                         scriptCheck = string.Format(scriptCheck_title, tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");
                         scriptCheckSearch = scriptCheck.Replace("!", "");
@@ -492,7 +492,7 @@ namespace FenmeRex
                 case "money":
                     if (tc.Colume_Scale != "0")
                     {
-                        netDefaultValue = string.Format("0.{0}f", FenmeRex.Common.BuildZero(Convert.ToInt32(tc.Colume_Scale)));
+                        netDefaultValue = string.Format("0.{0}f", Common.BuildZero(Convert.ToInt32(tc.Colume_Scale)));
                     }
                     else
                     {
@@ -510,7 +510,7 @@ namespace FenmeRex
                 case "smallmoney":
                     if (tc.Colume_Scale != "0")
                     {
-                        netDefaultValue = string.Format("0.{0}f", FenmeRex.Common.BuildZero(Convert.ToInt32(tc.Colume_Scale)));
+                        netDefaultValue = string.Format("0.{0}f", Common.BuildZero(Convert.ToInt32(tc.Colume_Scale)));
                     }
                     else
                     {
@@ -528,7 +528,7 @@ namespace FenmeRex
                 case "float":
                     if (tc.Colume_Scale != "0")
                     {
-                        netDefaultValue = string.Format("0.{0}f", FenmeRex.Common.BuildZero(Convert.ToInt32(tc.Colume_Scale)));
+                        netDefaultValue = string.Format("0.{0}f", Common.BuildZero(Convert.ToInt32(tc.Colume_Scale)));
                     }
                     else
                     {
@@ -546,7 +546,7 @@ namespace FenmeRex
                 case "real":
                     if (tc.Colume_Scale != "0")
                     {
-                        netDefaultValue = string.Format("0.{0}f", FenmeRex.Common.BuildZero(Convert.ToInt32(tc.Colume_Scale)));
+                        netDefaultValue = string.Format("0.{0}f", Common.BuildZero(Convert.ToInt32(tc.Colume_Scale)));
                     }
                     else
                     {
