@@ -27,6 +27,7 @@ namespace FenmeRex.Tests
                 // The form creates each generator by the typeName of its template.
                 object build = Activator.CreateInstance("FenmeRex", "FenmeRex." + Common.TemplatetypeNameList[name]).Unwrap();
                 Assert.IsAssignableFrom<IBuildFile>(build);
+                Assert.True(Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + Common.TemplateList[name]), name);
             }
         }
     }
