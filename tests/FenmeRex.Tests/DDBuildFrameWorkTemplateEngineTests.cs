@@ -61,5 +61,25 @@ namespace FenmeRex.Tests
             }
             Assert.True(File.Exists(Path.Combine(save, "FrameWork/BusinessFacadeShop2.cs")));
         }
+
+        [Fact]
+        public void FailedGoIsReportedAndKeepsTheLastNamespace()
+        {
+            using (DialogAnswers answers = new DialogAnswers("Kept"))
+            {
+                Build(answers);
+            }
+            string notAFolder = Path.GetTempFileName();
+            using (DialogAnswers answers = new DialogAnswers("Lost"))
+            {
+                Assert.False(new DDBuildFrameWorkTemplateEngine().BuildFile(TestTables.Shop(), "Shop", "Build FrameWork Code (Chinese) TemplateEngine", notAFolder));
+                Assert.Equal(new[] { "Alert" }, answers.Captions);
+            }
+            using (DialogAnswers answers = new DialogAnswers("Kept"))
+            {
+                Build(answers);
+                Assert.Equal(new[] { "Kept" }, answers.Offered);
+            }
+        }
     }
 }
