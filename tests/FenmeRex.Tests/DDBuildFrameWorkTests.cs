@@ -20,6 +20,15 @@ namespace FenmeRex.Tests
                 Assert.Empty(answers.Captions);
             }
 
+            AssertFrameWorkFiles(save, "Web.Config");
+        }
+
+        /// <summary>
+        /// The files that both framework generators write for TestTables.Shop() in namespace Shop;
+        /// they differ only in the name of the pages' web.config.
+        /// </summary>
+        internal static void AssertFrameWorkFiles(string save, string webConfig)
+        {
             string sql = File.ReadAllText(Path.Combine(save, "Sql/StoreProcedure.sql"));
             Assert.Contains("CREATE PROCEDURE [dbo].[Orders_Add]\n@CustomerName nvarchar(40) = '',\n@Total numeric (10,3) = 0,\n@Note text = ''\nAS", sql);
             Assert.Contains("@Shipped datetime = getdate", sql);
@@ -46,7 +55,7 @@ namespace FenmeRex.Tests
             Assert.Contains("sb.AppendFormat(\" AND CustomerName like '%{0}%' \", Common.inSQL(CustomerName_Value));", File.ReadAllText(Path.Combine(web, "Orders/Default.aspx.cs")));
             Assert.Contains("title=\"请输入客户~40:!\"", File.ReadAllText(Path.Combine(web, "Orders/Manager.aspx")));
             Assert.Contains("Int32 IDX = (Int32)Common.sink(\"IDX\", MethodType.Get, 10, 0, DataType.Int);", File.ReadAllText(Path.Combine(web, "Orders/Manager.aspx.cs")));
-            Assert.True(File.Exists(Path.Combine(web, "OpenOrders/Web.Config")));
+            Assert.True(File.Exists(Path.Combine(web, "OpenOrders/" + webConfig)));
             Assert.True(File.Exists(Path.Combine(web, "OpenOrders/Default.aspx.cs")));
             Assert.False(File.Exists(Path.Combine(web, "OpenOrders/Manager.aspx")));
         }

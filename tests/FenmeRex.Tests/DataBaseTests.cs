@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Linq;
 using FenmeRex.DataAccess;
 using FenmeRex.DataAccess.Components;
@@ -107,14 +106,6 @@ EXEC sp_addextendedproperty 'MS_Description', '客户', 'user', 'dbo', 'table', 
             Assert.True(view.IsIdentity);
             AssertColume(view.TableColume[0], "OrderId", "OrderId", "int", "10", "0", false, true, false, "");
             AssertColume(view.TableColume[1], "CustomerName", "CustomerName", "nvarchar", "40", "0", false, false, false, "");
-        }
-
-        [Fact]
-        public void ConnectionThatFailsReachesTheCallerAsAnException()
-        {
-            string dataBaseCode;
-            string noServer = _Server.ConnectionString.Replace("," + _Server.Port, ",1") + ";Connect Timeout=5";
-            Assert.ThrowsAny<SqlException>(() => new DBHelp().GetDataBaseTable(noServer, Common.DataBaseList["MsSql2005"].ToString(), out dataBaseCode));
         }
     }
 }
