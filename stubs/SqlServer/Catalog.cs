@@ -120,7 +120,7 @@ namespace SqlServerStandIn
             Table table;
             if (!_Tables.TryGetValue(objectName, out table)) throw new FormatException("sp_addextendedproperty: no table or view " + objectName);
             int colid = column == null ? 0 : table.Columns.FindIndex(c => c.Name.Equals(column, StringComparison.OrdinalIgnoreCase)) + 1;
-            if (colid < 0 || (column != null && colid == 0)) throw new FormatException("sp_addextendedproperty: no column " + column + " in " + objectName);
+            if (column != null && colid == 0) throw new FormatException("sp_addextendedproperty: no column " + column + " in " + objectName);
             Execute("INSERT INTO sysproperties VALUES (@p0, @p1, @p2, @p3, @p4)", table.Id, colid, column == null ? 3 : 4, name, value);
             Execute("INSERT INTO sys.extended_properties VALUES (1, @p0, @p1, @p2, @p3)", table.Id, colid, name, value);
         }

@@ -192,8 +192,8 @@ namespace SqlServerStandIn
             {
                 return Concat(Error(ex.Message), Done(0x0002, 0, 0));
             }
-            Tokens tokens = new Tokens();
             if (results.Count == 0) return Done(0, 0, 0);
+            Tokens tokens = new Tokens();
             for (int i = 0; i < results.Count; i++)
             {
                 WriteResult(tokens, results[i]);
