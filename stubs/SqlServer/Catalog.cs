@@ -23,15 +23,26 @@ namespace SqlServerStandIn
         {
             public string Name, Type, Default;
             public int Length, Prec, Scale = -1;
-            public bool Identity, NotNull, Key;
+            public bool Identity, NotNull;
+        }
+
+        /// <summary>
+        /// The index of a PRIMARY KEY (xtype PK) or UNIQUE (xtype UQ) constraint.
+        /// </summary>
+        class Index
+        {
+            public string Name, XType;
+            public bool Clustered;
+            public List<Column> Columns = new List<Column>();
         }
 
         class Table
         {
             public int Id;
-            public string Name, KeyName;
+            public string Name;
             public bool IsView;
             public List<Column> Columns = new List<Column>();
+            public List<Index> Indexes = new List<Index>();
         }
 
         // type name: xtype, byte length, precision, scale (-1: none); a length of 0 takes the
@@ -86,14 +97,7 @@ namespace SqlServerStandIn
             table.Id = _NextId++;
             _Tables[table.Name] = table;
             Execute("INSERT INTO sysobjects VALUES (@p0, @p1, @p2, 0)", table.Id, table.Name, table.IsView ? "V" : "U");
-            int indid = 0;
-            if (table.KeyName != null)
-            {
-                indid = 1;
-                Execute("INSERT INTO sysobjects VALUES (@p0, @p1, 'PK', 0)", _NextId++, table.KeyName);
-                Execute("INSERT INTO sysindexes VALUES (@p0, @p1, @p2)", table.Id, indid, table.KeyName);
-            }
-            int colid = 0, keyno = 0;
+            int colid = 0;
             foreach (Column column in table.Columns)
             {
                 colid++;
@@ -108,7 +112,16 @@ namespace SqlServerStandIn
                 Execute("INSERT INTO syscolumns VALUES (@p0, @p1, @p2, @p2, @p3, @p3, @p4, @p5, @p6, @p7, @p8, @p9)",
                     table.Id, column.Name, colid, type[0], column.Length, column.Prec,
                     column.Scale < 0 ? (object)DBNull.Value : column.Scale, column.NotNull ? 0 : 1, cdefault, column.Identity ? 1 : 0);
-                if (column.Key) Execute("INSERT INTO sysindexkeys VALUES (@p0, @p1, @p2, @p3)", table.Id, indid, colid, ++keyno);
+            }
+            // As in SQL Server, the clustered index is number 1 and the others count from 2.
+            int nonclustered = 2;
+            foreach (Index index in table.Indexes)
+            {
+                int indid = index.Clustered ? 1 : nonclustered++, keyno = 0;
+                Execute("INSERT INTO sysobjects VALUES (@p0, @p1, @p2, 0)", _NextId++, index.Name, index.XType);
+                Execute("INSERT INTO sysindexes VALUES (@p0, @p1, @p2)", table.Id, indid, index.Name);
+                foreach (Column column in index.Columns)
+                    Execute("INSERT INTO sysindexkeys VALUES (@p0, @p1, @p2, @p3)", table.Id, indid, table.Columns.IndexOf(column) + 1, ++keyno);
             }
         }
 
@@ -333,25 +346,36 @@ namespace SqlServerStandIn
                     if (Accept("PRIMARY"))
                     {
                         Expect("KEY");
-                        table.KeyName = constraint ?? "PK_" + table.Name;
-                        Accept("CLUSTERED");
-                        Accept("NONCLUSTERED");
-                        Expect("(");
-                        do
-                        {
-                            string name = ReadName();
-                            Column column = table.Columns.Find(c => c.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
-                            if (column == null) throw new FormatException("PRIMARY KEY names no column " + name + " of " + table.Name);
-                            column.Key = column.NotNull = true;
-                            if (!Accept("ASC")) Accept("DESC");
-                        } while (Accept(","));
-                        Expect(")");
+                        ReadIndex(table, new Index { Name = constraint ?? "PK_" + table.Name, XType = "PK", Clustered = true });
                     }
-                    else if (constraint != null || Peek("UNIQUE") || Peek("FOREIGN") || Peek("CHECK")) SkipToItemEnd();
+                    else if (Accept("UNIQUE")) ReadIndex(table, new Index { Name = constraint ?? "UQ_" + table.Name + "_" + (table.Indexes.Count + 1), XType = "UQ" });
+                    else if (constraint != null || Peek("FOREIGN") || Peek("CHECK")) SkipToItemEnd();
                     else table.Columns.Add(ReadColumn(table));
                 } while (Accept(","));
                 Expect(")");
                 _Catalog.AddTable(table);
+            }
+
+            /// <summary>
+            /// The rest of a table's PRIMARY KEY or UNIQUE constraint: [CLUSTERED | NONCLUSTERED]
+            /// (column [ASC | DESC], ...).
+            /// </summary>
+            void ReadIndex(Table table, Index index)
+            {
+                if (Accept("CLUSTERED")) index.Clustered = true;
+                else if (Accept("NONCLUSTERED")) index.Clustered = false;
+                Expect("(");
+                do
+                {
+                    string name = ReadName();
+                    Column column = table.Columns.Find(c => c.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+                    if (column == null) throw new FormatException(index.XType + " names no column " + name + " of " + table.Name);
+                    if (index.XType == "PK") column.NotNull = true;
+                    index.Columns.Add(column);
+                    if (!Accept("ASC")) Accept("DESC");
+                } while (Accept(","));
+                Expect(")");
+                table.Indexes.Add(index);
             }
 
             Column ReadColumn(Table table)
@@ -384,8 +408,8 @@ namespace SqlServerStandIn
                     else if (Accept("PRIMARY"))
                     {
                         Expect("KEY");
-                        column.Key = column.NotNull = true;
-                        table.KeyName = "PK_" + table.Name;
+                        column.NotNull = true;
+                        table.Indexes.Add(new Index { Name = "PK_" + table.Name, XType = "PK", Clustered = !Accept("NONCLUSTERED"), Columns = { column } });
                     }
                     else if (Accept("CONSTRAINT")) ReadName();
                     else Next();
