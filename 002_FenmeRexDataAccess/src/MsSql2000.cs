@@ -63,7 +63,7 @@ namespace FenmeRex.DataAccess
                           "                          字段名=a.name,   \r\n" +
                           "                          标识=case   when   COLUMNPROPERTY(   a.id,a.name,'IsIdentity')=1   then   1 else  0   end,   \r\n" +
                           "                          主键=case   when   exists(SELECT   1   FROM   sysobjects   where   xtype='PK'   and   name   in   (   \r\n" +
-                          "                          SELECT   name   FROM   sysindexes   WHERE   indid   in(   \r\n" +
+                          "                          SELECT   name   FROM   sysindexes   WHERE   id   =   a.id   AND   indid   in(   \r\n" +
                           "                          SELECT   indid   FROM   sysindexkeys   WHERE   id   =   a.id   AND   colid=a.colid   \r\n" +
                           "                          )))   then   1   else   0   end,   \r\n" +
                           "                          类型=b.name,   \r\n" +
@@ -160,7 +160,7 @@ namespace FenmeRex.DataAccess
                           "                          字段名=a.name,   \r\n" +
                           "                          标识=case   when   COLUMNPROPERTY(   a.id,a.name,'IsIdentity')=1   then   1 else  0   end,   \r\n" +
                           "                          主键=case   when   exists(SELECT   1   FROM   sysobjects   where   xtype='PK'   and   name   in   (   \r\n" +
-                          "                          SELECT   name   FROM   sysindexes   WHERE   indid   in(   \r\n" +
+                          "                          SELECT   name   FROM   sysindexes   WHERE   id   =   a.id   AND   indid   in(   \r\n" +
                           "                          SELECT   indid   FROM   sysindexkeys   WHERE   id   =   a.id   AND   colid=a.colid   \r\n" +
                           "                          )))   then   1   else   0   end,   \r\n" +
                           "                          类型=b.name,   \r\n" +

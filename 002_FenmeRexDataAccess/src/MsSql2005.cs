@@ -64,7 +64,7 @@ namespace FenmeRex.DataAccess
                           "                          字段名=a.name,   \r\n" +
                           "                          标识=case   when   COLUMNPROPERTY(   a.id,a.name,'IsIdentity')=1   then   1 else  0   end,   \r\n" +
                           "                          主键=case   when   exists(SELECT   1   FROM   sysobjects   where   xtype='PK'   and   name   in   (   \r\n" +
-                          "                          SELECT   name   FROM   sysindexes   WHERE   indid   in(   \r\n" +
+                          "                          SELECT   name   FROM   sysindexes   WHERE   id   =   a.id   AND   indid   in(   \r\n" +
                           "                          SELECT   indid   FROM   sysindexkeys   WHERE   id   =   a.id   AND   colid=a.colid   \r\n" +
                           "                          )))   then   1   else   0   end,   \r\n" +
                           "                          类型=b.name,   \r\n" +
@@ -164,11 +164,11 @@ namespace FenmeRex.DataAccess
                           "                          字段名=a.name,   \r\n" +
                           "                          标识=case   when   COLUMNPROPERTY(   a.id,a.name,'IsIdentity')=1   then   1 else  0   end,   \r\n" +
                           "                          主键=case   when   exists(SELECT   1   FROM   sysobjects   where   xtype='PK'   and   name   in   (   \r\n" +
-                          "                          SELECT   name   FROM   sysindexes   WHERE   indid   in(   \r\n" +
+                          "                          SELECT   name   FROM   sysindexes   WHERE   id   =   a.id   AND   indid   in(   \r\n" +
                           "                          SELECT   indid   FROM   sysindexkeys   WHERE   id   =   a.id   AND   colid=a.colid   \r\n" +
                           "                          )))   then   1   else   0   end,   \r\n" +
                           "                          类型=b.name,   \r\n" +
-                          "                          长度=a.length,   \r\n" +
+                          "                          长度=a.prec,   \r\n" +
                           "                          精度=COLUMNPROPERTY(a.id,a.name,'PRECISION'),   \r\n" +
                           "                          小数位数=isnull(COLUMNPROPERTY(a.id,a.name,'Scale'),0),   \r\n" +
                           "                          允许空=case   when   a.isnullable=1   then   1 else   0   end,   \r\n" +

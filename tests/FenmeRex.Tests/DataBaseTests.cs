@@ -14,13 +14,14 @@ CREATE TABLE dbo.Orders (
     CustomerName nvarchar(40) NOT NULL,
     Total numeric(10, 3) NULL DEFAULT (0),
     Note text NULL,
-    CONSTRAINT PK_Orders PRIMARY KEY (OrderId)
+    CONSTRAINT PK_Orders PRIMARY KEY (OrderId),
+    CONSTRAINT UQ_Orders_CustomerName UNIQUE (CustomerName)
 )
 CREATE TABLE [dbo].[OrderLine] (
     OrderId int NOT NULL,
     LineNumber smallint NOT NULL,
     Shipped datetime NOT NULL DEFAULT getdate(),
-    PRIMARY KEY (OrderId, LineNumber)
+    PRIMARY KEY NONCLUSTERED (OrderId, LineNumber)
 )
 GO
 CREATE VIEW OpenOrders AS SELECT OrderId, CustomerName FROM Orders
@@ -87,11 +88,11 @@ EXEC sp_addextendedproperty 'MS_Description', '客户', 'user', 'dbo', 'table', 
             List<TableEntity> tables = Connect("MsSql2005", out dataBaseCode);
             Assert.Equal("Shop", dataBaseCode);
             AssertTables(tables);
-            // Views: byte lengths, and no identity mark on the view itself.
+            // Views: precisions as lengths, and no identity mark on the view itself.
             TableEntity view = tables[2];
             Assert.False(view.IsIdentity);
-            AssertColume(view.TableColume[0], "OrderId", "OrderId", "int", "4", "0", false, true, false, "");
-            AssertColume(view.TableColume[1], "CustomerName", "CustomerName", "nvarchar", "80", "0", false, false, false, "");
+            AssertColume(view.TableColume[0], "OrderId", "OrderId", "int", "10", "0", false, true, false, "");
+            AssertColume(view.TableColume[1], "CustomerName", "CustomerName", "nvarchar", "40", "0", false, false, false, "");
         }
 
         [Fact]
