@@ -21,14 +21,14 @@ namespace FenmeRex.DataAccess
             DataBaseCode="";
             string sqlcreat;
             List<TableEntity> ListTableEntity=new List<TableEntity>();
-            // smallid=0 selects the table-level property. Each extra property row duplicates the
-            // table in the results.
+            // smallid=0 selects the table-level property; only MS_Description is joined, so each
+            // table comes back once.
             sqlcreat = "select " +
                   "  表名= d.name  ,  " +
                   "  表说明=   isnull(f.value,'')," +
                 "DB_NAME() AS [DatabaseName]" +
                   "  from sysobjects d  " +
-                  "  left   join   sysproperties   f   on   d.id=f.id   and   f.smallid=0 " +
+                  "  left   join   sysproperties   f   on   d.id=f.id   and   f.smallid=0 and f.name='MS_Description' " +
                   " where d.xtype='U'   and   d.status>=0 order by d.name";
             DataSet dt = SqlHelper.ExecuteDataset(ConnStr, CommandType.Text, sqlcreat);
             TableEntity TableEntity;
@@ -78,8 +78,8 @@ namespace FenmeRex.DataAccess
                           "                          left   join   systypes   b   on   a.xtype=b.xusertype   \r\n" +
                           "                          inner   join   sysobjects   d   on   a.id=d.id     and   d.xtype='U'   and   d.status>=0   \r\n" +
                           "                          left   join   syscomments   e   on   a.cdefault=e.id   \r\n" +
-                          "                          left   join   sysproperties   g   on   a.id=g.id   and   a.colid=g.smallid       \r\n" +
-                          "                          left   join   sysproperties   f   on   d.id=f.id   and   f.smallid=0   \r\n" +
+                          "                          left   join   sysproperties   g   on   a.id=g.id   and   a.colid=g.smallid and g.name='MS_Description'       \r\n" +
+                          "                          left   join   sysproperties   f   on   d.id=f.id   and   f.smallid=0 and f.name='MS_Description'   \r\n" +
                                                     "\r\n" +
                           "                          where   d.name='{0}'         --如果只查询指定表,加上此条件   \r\n" +
                           "                          order   by   a.id,a.colorder   ", dr["表名"].ToString().Replace("'", "''"));
@@ -175,8 +175,8 @@ namespace FenmeRex.DataAccess
                           "                          left   join   systypes   b   on   a.xtype=b.xusertype   \r\n" +
                           "                          inner   join   sysobjects   d   on   a.id=d.id     and   d.xtype='V'   and   d.status>=0   \r\n" +
                           "                          left   join   syscomments   e   on   a.cdefault=e.id   \r\n" +
-                          "                          left   join   sysproperties   g   on   a.id=g.id   and   a.colid=g.smallid       \r\n" +
-                          "                          left   join   sysproperties   f   on   d.id=f.id   and   f.smallid=0   \r\n" +
+                          "                          left   join   sysproperties   g   on   a.id=g.id   and   a.colid=g.smallid and g.name='MS_Description'       \r\n" +
+                          "                          left   join   sysproperties   f   on   d.id=f.id   and   f.smallid=0 and f.name='MS_Description'   \r\n" +
                                                     "\r\n" +
                           "                          where   d.name='{0}'         --如果只查询指定表,加上此条件   \r\n" +
                           "                          order   by   a.id,a.colorder   ", dr["表名"].ToString().Replace("'", "''"));

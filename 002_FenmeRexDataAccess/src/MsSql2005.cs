@@ -21,14 +21,14 @@ namespace FenmeRex.DataAccess
             DataBaseCode="";
             string sqlcreat;
             List<TableEntity> ListTableEntity=new List<TableEntity>();
-            // A table with several extended properties at minor_id 0 will yield one row per
-            // property, so the same table can appear more than once.
+            // Only the MS_Description property at minor_id 0 is joined, so each table comes back
+            // once whatever other properties it carries.
             sqlcreat = "select " +
                   "  表名= d.name  ,  " +
                   "  表说明=   isnull(f.value,'')," +
                 "DB_NAME() AS [DatabaseName]" +
                   "  from sysobjects d  " +
-                  "  left   join   sys.extended_properties   f   on   d.id=f.major_id   and   f.minor_id=0 " +
+                  "  left   join   sys.extended_properties   f   on   d.id=f.major_id   and   f.minor_id=0 and f.name='MS_Description' " +
                   "where d.xtype='U'   and   d.status>=0 order by d.name";
             DataSet dt = SqlHelper.ExecuteDataset(ConnStr, CommandType.Text, sqlcreat);
             TableEntity TableEntity;
@@ -80,8 +80,8 @@ namespace FenmeRex.DataAccess
                           "                          left   join   systypes   b   on   a.xtype=b.xusertype   \r\n" +
                           "                          inner   join   sysobjects   d   on   a.id=d.id     and   d.xtype='U'   and   d.status>=0   \r\n" +
                           "                          left   join   syscomments   e   on   a.cdefault=e.id   \r\n" +
-                          "                          left   join   sys.extended_properties   g   on   a.id=g.major_id   and   a.colid=g.minor_id       \r\n" +
-                          "                          left   join   sys.extended_properties   f   on   d.id=f.major_id   and   f.minor_id=0   \r\n" +
+                          "                          left   join   sys.extended_properties   g   on   a.id=g.major_id   and   a.colid=g.minor_id and g.name='MS_Description'       \r\n" +
+                          "                          left   join   sys.extended_properties   f   on   d.id=f.major_id   and   f.minor_id=0 and f.name='MS_Description'   \r\n" +
                                                     "\r\n" +
                           "                          where   d.name='{0}'         --如果只查询指定表,加上此条件   \r\n" +
                           "                          order   by   a.id,a.colorder   ", dr["表名"].ToString().Replace("'", "''"));
@@ -179,8 +179,8 @@ namespace FenmeRex.DataAccess
                           "                          left   join   systypes   b   on   a.xtype=b.xusertype   \r\n" +
                           "                          inner   join   sysobjects   d   on   a.id=d.id     and   d.xtype='V'   and   d.status>=0   \r\n" +
                           "                          left   join   syscomments   e   on   a.cdefault=e.id   \r\n" +
-                          "                          left   join   sys.extended_properties   g   on   a.id=g.major_id   and   a.colid=g.minor_id       \r\n" +
-                          "                          left   join   sys.extended_properties   f   on   d.id=f.major_id   and   f.minor_id=0 and  f.value <> 1\r\n" +
+                          "                          left   join   sys.extended_properties   g   on   a.id=g.major_id   and   a.colid=g.minor_id and g.name='MS_Description'       \r\n" +
+                          "                          left   join   sys.extended_properties   f   on   d.id=f.major_id   and   f.minor_id=0 and f.name='MS_Description' and  f.value <> 1\r\n" +
                           "                          where   d.name='{0}'         --如果只查询指定表,加上此条件   \r\n" +
                           "                          order   by   a.id,a.colorder   ", dr["表名"].ToString().Replace("'", "''"));
                     DataSet ds = SqlHelper.ExecuteDataset(ConnStr, CommandType.Text, sqlcreat);

@@ -28,6 +28,7 @@ CREATE VIEW OpenOrders AS SELECT OrderId, CustomerName FROM Orders
 GO
 EXEC sp_addextendedproperty @name = N'MS_Description', @value = N'订单', @level0type = N'user', @level0name = N'dbo', @level1type = N'table', @level1name = N'Orders'
 EXEC sp_addextendedproperty 'MS_Description', '客户', 'user', 'dbo', 'table', 'Orders', 'column', 'CustomerName'
+EXEC sp_addextendedproperty 'MS_Caption', 'Customer', 'user', 'dbo', 'table', 'Orders', 'column', 'CustomerName'
 ";
 
         public ShopDatabase() : base(Script)
