@@ -283,8 +283,8 @@ namespace FenmeRex
                 // text and ntext report no usable length, so fixed maximums are put in their
                 // place. This value then flows into the length argument of the generated sink
                 // calls.
-                if (l.Colume_Type == "text") tc.Colume_Length = "1073741823";
-                else if (l.Colume_Type == "ntext") tc.Colume_Length = "2147483647";
+                if (l.Colume_Type == "text") tc.Colume_Length = "2147483647";
+                else if (l.Colume_Type == "ntext") tc.Colume_Length = "1073741823";
                 else tc.Colume_Length = l.Colume_Length;
                 tc.Colume_Name = l.Colume_Name;
                 tc.Colume_Scale = l.Colume_Scale;
@@ -536,7 +536,7 @@ namespace FenmeRex
                     }
                     netColumetype = "Double";
                     netSqlType = "Float";
-                    netOleType = "Currency";
+                    netOleType = "Double";
                     netOracleType = "Double";
                     scriptCheck_title = @"title=""请输入{0}~float{1}""";
                     scriptCheck = string.Format(scriptCheck_title, tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");

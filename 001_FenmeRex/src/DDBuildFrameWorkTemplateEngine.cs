@@ -433,16 +433,16 @@ namespace FenmeRex
                 tcn.Colume_Identity = tc.Colume_Identity;
                 tcn.Colume_IsKey = tc.Colume_IsKey;
                 tcn.Colume_IsNullAble = tc.Colume_IsNullAble;
-                // text and ntext lengths are replaced with fixed maxima: 1073741823 is 2^30 - 1
-                // and 2147483647 is 2^31 - 1. This must happen before ConvertToColumeToNet, which
-                // puts Colume_Length into the validator and sink text.
+                // text and ntext lengths are replaced with their maxima in characters: 2147483647
+                // (2^31 - 1) for text and 1073741823 (2^30 - 1) for ntext. This must happen before
+                // ConvertToColumeToNet, which puts Colume_Length into the validator and sink text.
                 if (tc.Colume_Type == "text")
                 {
-                    tcn.Colume_Length = "1073741823"; //1GB
+                    tcn.Colume_Length = "2147483647"; //2GB
                 }
                 else if (tc.Colume_Type == "ntext")
                 {
-                    tcn.Colume_Length = "2147483647";
+                    tcn.Colume_Length = "1073741823";
                 }
                 else
                 {
@@ -701,8 +701,7 @@ namespace FenmeRex
                         }
                         NetType = "Double";
                         DefaultCode = "Float";
-                        // float is mapped to the OleDb Currency type here.
-                        OleDbType = "Currency";
+                        OleDbType = "Double";
                         OracleDbType = "Double";
                         TitleValidator = string.Format("title=\"请输入{0}~float{1}\"", tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");
 

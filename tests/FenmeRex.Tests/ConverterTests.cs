@@ -7,8 +7,8 @@ namespace FenmeRex.Tests
 {
     /// <summary>
     /// The type rules of both code generators: each SQL type's .NET type and default in the
-    /// entity, its SQL type and default in the stored procedure, and the fixed lengths of text
-    /// and ntext in the edit page.
+    /// entity, its SQL type and default in the stored procedure, float's OleDb type in the Access
+    /// provider, and the fixed lengths of text and ntext in the edit page.
     /// </summary>
     public class ConverterTests
     {
@@ -70,9 +70,10 @@ namespace FenmeRex.Tests
                     Assert.Contains("private " + type[4], entity);
                     Assert.Contains(type[5], sql);
                 }
+                Assert.Contains("command.Parameters.Add(\"@Weight\", OleDbType.Double)", File.ReadAllText(Path.Combine(save, "FrameWork/Data/AccessDataProvider.cs")));
                 string manager = File.ReadAllText(Path.Combine(save, "FrameWork.Web/AllTypes/Manager.aspx.cs"));
-                Assert.Contains("Notes_Value = (string)Common.sink(Notes_Input.UniqueID, MethodType.Post, 1073741823, 0, DataType.Str);", manager);
-                Assert.Contains("Remark_Value = (string)Common.sink(Remark_Input.UniqueID, MethodType.Post, 2147483647, 0, DataType.Str);", manager);
+                Assert.Contains("Notes_Value = (string)Common.sink(Notes_Input.UniqueID, MethodType.Post, 2147483647, 0, DataType.Str);", manager);
+                Assert.Contains("Remark_Value = (string)Common.sink(Remark_Input.UniqueID, MethodType.Post, 1073741823, 0, DataType.Str);", manager);
             }
         }
     }
