@@ -150,16 +150,15 @@ namespace FenmeRex
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(FilePath));//创建文件所在文件夹
 
-                // FileMode.Create replaces an existing file of the same name.
-                FileStream stream = new FileStream(FilePath, FileMode.Create, FileAccess.ReadWrite);
+                // FileMode.Create replaces an existing file of the same name. The using blocks
+                // close the file even when writing fails.
+                using (FileStream stream = new FileStream(FilePath, FileMode.Create, FileAccess.ReadWrite))
                 // Encoding.UTF8 writes a byte order mark at the start of the file.
-                StreamWriter wirter = new StreamWriter(stream, Encoding.UTF8);
-                wirter.Write(FileTxt);
-                wirter.Flush();
-                wirter.Close();
-                wirter.Dispose();
-                stream.Close();
-                stream.Dispose();
+                using (StreamWriter wirter = new StreamWriter(stream, Encoding.UTF8))
+                {
+                    wirter.Write(FileTxt);
+                    wirter.Flush();
+                }
                 BackBool = true;
             }
             catch
