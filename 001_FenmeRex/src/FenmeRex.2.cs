@@ -254,6 +254,7 @@ namespace FenmeRex
             Process process = new Process();
             process.StartInfo = startinfo;
             process.Start();
+            process.Dispose();
         }
 
         /// <summary>
@@ -360,6 +361,7 @@ namespace FenmeRex
             Process process = new Process();
             process.StartInfo = startinfo;
             process.Start();
+            process.Dispose();
          
         }
     }
