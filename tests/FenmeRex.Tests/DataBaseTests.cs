@@ -78,8 +78,11 @@ EXEC sp_addextendedproperty 'MS_Caption', 'Customer', 'user', 'dbo', 'table', 'O
             AssertColume(orders.TableColume[2], "Total", "Total", "numeric", "10", "3", false, false, true, "(0)");
             Assert.Equal("text", orders.TableColume[3].Colume_Type);
 
-            Assert.True(tables[2].IsView);
-            Assert.Equal("OpenOrders", tables[2].TableName);
+            // Views: precisions as lengths.
+            TableEntity view = tables[2];
+            Assert.Equal(new object[] { "OpenOrders", true }, new object[] { view.TableName, view.IsView });
+            AssertColume(view.TableColume[0], "OrderId", "OrderId", "int", "10", "0", false, true, false, "");
+            AssertColume(view.TableColume[1], "CustomerName", "CustomerName", "nvarchar", "40", "0", false, false, false, "");
         }
 
         [Fact]
@@ -89,11 +92,8 @@ EXEC sp_addextendedproperty 'MS_Caption', 'Customer', 'user', 'dbo', 'table', 'O
             List<TableEntity> tables = Connect("MsSql2005", out dataBaseCode);
             Assert.Equal("Shop", dataBaseCode);
             AssertTables(tables);
-            // Views: precisions as lengths, and no identity mark on the view itself.
-            TableEntity view = tables[2];
-            Assert.False(view.IsIdentity);
-            AssertColume(view.TableColume[0], "OrderId", "OrderId", "int", "10", "0", false, true, false, "");
-            AssertColume(view.TableColume[1], "CustomerName", "CustomerName", "nvarchar", "40", "0", false, false, false, "");
+            // No identity mark on the view itself.
+            Assert.False(tables[2].IsIdentity);
         }
 
         [Fact]
@@ -103,11 +103,8 @@ EXEC sp_addextendedproperty 'MS_Caption', 'Customer', 'user', 'dbo', 'table', 'O
             List<TableEntity> tables = Connect("MsSql2000", out dataBaseCode);
             Assert.Equal("Shop", dataBaseCode);
             AssertTables(tables);
-            // Views: precisions as lengths, and an identity column marks the view.
-            TableEntity view = tables[2];
-            Assert.True(view.IsIdentity);
-            AssertColume(view.TableColume[0], "OrderId", "OrderId", "int", "10", "0", false, true, false, "");
-            AssertColume(view.TableColume[1], "CustomerName", "CustomerName", "nvarchar", "40", "0", false, false, false, "");
+            // An identity column marks the view.
+            Assert.True(tables[2].IsIdentity);
         }
     }
 }
