@@ -1,275 +1,368 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text;
+using System.Windows.Forms;
+using System.IO;
+using FenmeRex.DataAccess.Components;
+using FenmeRex.DataAccess;
+using System.Diagnostics;
+
+
 namespace FenmeRex
 {
-    partial class FenmeRex
+    public partial class FenmeRex : Form
     {
         /// <summary>
-        /// Required designer variable.
+        /// 表List
         /// </summary>
-        private System.ComponentModel.IContainer components = null;
+        private List<TableEntity> _TableList;
+        /// <summary>
+        /// DataBaseCode
+        /// </summary>
+        private string _DataBaseCode;
+
+        public FenmeRex()
+        {
+            InitializeComponent();
+        }
 
         /// <summary>
-        /// Clean up any resources being used.
+        /// 窗体加载
         /// </summary>
-        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
-        protected override void Dispose(bool disposing)
+        private void FenmeRex_Load(object sender, EventArgs e)
         {
-            if (disposing && (components != null))
+            //绑定数据源
+            combDataBaseType.DataSource = new Common().GetDataBaseList();
+            // The saved connection text in InitConfig is applied after these bindings, so it can
+            // name a connection that is not in this list.
+            combConnection.DataSource = new Common().GetConnList();
+            combTemplate.DataSource = new Common().GetTemplateList();
+
+            //重置组建状态
+            btGo.Enabled = false;
+            lkAll.Enabled = false;
+            lkClearAll.Enabled = false;
+            // Default output folder under the program directory, used until a saved path is
+            // restored by InitConfig.
+            tbSavePath.Text = AppDomain.CurrentDomain.BaseDirectory + @"BuildDocument\";
+            //初始化用户设置
+            InitConfig();
+        }
+
+        /// <summary>
+        /// 创建按钮处理
+        /// </summary>
+        private void btGo_Click(object sender, EventArgs e)
+        {
+            //数据验证
+            if (combDataBaseType.Text.Trim() + "" == "")
             {
-                components.Dispose();
+                MessageBox.Show("Please Select DataBase!", "Alert");
+                return;
             }
-            base.Dispose(disposing);
-        }
+            if (tbSavePath.Text.Trim() + "" == "")
+            {
+                MessageBox.Show("Please Input Save Path!", "Alert");
+                return;
+            }
+            if (chkTableList.CheckedItems.Count == 0)
+            {
+                MessageBox.Show("Please Select Table!", "Alert");
+                return;
+            }
 
-        #region Windows Form Designer generated code
+
+            //实例化文件BO
+            List<TableEntity> TableList = new List<TableEntity>();
+            //把数据绑定到文档BO
+            BuildToTable(TableList);
+            //获得生成器
+            IBuildFile Build = (IBuildFile)System.Activator.CreateInstance("FenmeRex", string.Format("FenmeRex.{0}", Common.TemplatetypeNameList[combTemplate.Text].ToString())).Unwrap();
+            //调用生成器
+            bool AjaxBuild = Build.BuildFile(TableList, _DataBaseCode, combTemplate.Text, tbSavePath.Text);
+            //提示用户
+            if (AjaxBuild)
+            {
+                MessageBox.Show("Create Document succeed!", "Alert");
+                //保存初始化配置文件
+                SaveInitConfig();
+            }
+            else
+                MessageBox.Show("Create Document unsuccessfully", "Alert");
+        }
 
         /// <summary>
-        /// Required method for Designer support - do not modify
-        /// the contents of this method with the code editor.
+        /// 绑定数据
         /// </summary>
-        private void InitializeComponent()
+        /// <param name="TableList"></param>
+        private void BuildToTable(List<TableEntity> TableList)
         {
-            System.ComponentModel.ComponentResourceManager resources=new System.ComponentModel.ComponentResourceManager(typeof(FenmeRex));
-            this.label1 = new System.Windows.Forms.Label();
-            this.combConnection = new System.Windows.Forms.ComboBox();
-            this.label2 = new System.Windows.Forms.Label();
-            this.tbSavePath = new System.Windows.Forms.TextBox();
-            this.combTemplate = new System.Windows.Forms.ComboBox();
-            this.label3 = new System.Windows.Forms.Label();
-            this.label4 = new System.Windows.Forms.Label();
-            this.label5 = new System.Windows.Forms.Label();
-            this.btGo = new System.Windows.Forms.Button();
-            this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
-            this.btBrowse = new System.Windows.Forms.Button();
-            this.buConnect = new System.Windows.Forms.Button();
-            this.lkAll = new System.Windows.Forms.LinkLabel();
-            this.lkClearAll = new System.Windows.Forms.LinkLabel();
-            this.chkTableList = new System.Windows.Forms.CheckedListBox();
-            this.combDataBaseType = new System.Windows.Forms.ComboBox();
-            this.pictureBox1 = new System.Windows.Forms.PictureBox();
-            this.linkLabel1 = new System.Windows.Forms.LinkLabel();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
-            this.SuspendLayout();
-            // 
-            // label1
-            // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(14, 19);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(101, 12);
-            this.label1.TabIndex = 1;
-            this.label1.Text = "DataBase Select:";
-            // 
-            // combConnection
-            // 
-            this.combConnection.FormattingEnabled = true;
-            this.combConnection.Location = new System.Drawing.Point(117, 38);
-            this.combConnection.Name = "combConnection";
-            this.combConnection.Size = new System.Drawing.Size(325, 20);
-            this.combConnection.TabIndex = 2;
-            this.combConnection.SelectedValueChanged += new System.EventHandler(this.combConnection_SelectedValueChanged);
-            // 
-            // label2
-            // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(14, 42);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(71, 12);
-            this.label2.TabIndex = 8;
-            this.label2.Text = "Connection:";
-            // 
-            // tbSavePath
-            // 
-            this.tbSavePath.Location = new System.Drawing.Point(117, 251);
-            this.tbSavePath.Name = "tbSavePath";
-            this.tbSavePath.Size = new System.Drawing.Size(313, 21);
-            this.tbSavePath.TabIndex = 10;
-            // 
-            // combTemplate
-            // 
-            this.combTemplate.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.combTemplate.FormattingEnabled = true;
-            this.combTemplate.Location = new System.Drawing.Point(117, 280);
-            this.combTemplate.Name = "combTemplate";
-            this.combTemplate.Size = new System.Drawing.Size(227, 20);
-            this.combTemplate.TabIndex = 11;
-            this.combTemplate.SelectionChangeCommitted += new System.EventHandler(this.combTemplate_SelectionChangeCommitted);
-            // 
-            // label3
-            // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(14, 64);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(71, 12);
-            this.label3.TabIndex = 12;
-            this.label3.Text = "Table List:";
-            // 
-            // label4
-            // 
-            this.label4.AutoSize = true;
-            this.label4.Location = new System.Drawing.Point(12, 255);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(65, 12);
-            this.label4.TabIndex = 13;
-            this.label4.Text = "Save Path:";
-            // 
-            // label5
-            // 
-            this.label5.AutoSize = true;
-            this.label5.Location = new System.Drawing.Point(12, 280);
-            this.label5.Name = "label5";
-            this.label5.Size = new System.Drawing.Size(101, 12);
-            this.label5.TabIndex = 14;
-            this.label5.Text = "Template Select:";
-            // 
-            // btGo
-            // 
-            this.btGo.Location = new System.Drawing.Point(117, 306);
-            this.btGo.Name = "btGo";
-            this.btGo.Size = new System.Drawing.Size(75, 23);
-            this.btGo.TabIndex = 15;
-            this.btGo.Text = "Go";
-            this.btGo.UseVisualStyleBackColor = true;
-            this.btGo.Click += new System.EventHandler(this.btGo_Click);
-            // 
-            // btBrowse
-            // 
-            this.btBrowse.Location = new System.Drawing.Point(436, 250);
-            this.btBrowse.Name = "btBrowse";
-            this.btBrowse.Size = new System.Drawing.Size(75, 23);
-            this.btBrowse.TabIndex = 17;
-            this.btBrowse.Text = "Browse";
-            this.btBrowse.UseVisualStyleBackColor = true;
-            this.btBrowse.Click += new System.EventHandler(this.btBrowse_Click);
-            // 
-            // buConnect
-            // 
-            this.buConnect.Enabled = false;
-            this.buConnect.Location = new System.Drawing.Point(449, 37);
-            this.buConnect.Name = "buConnect";
-            this.buConnect.Size = new System.Drawing.Size(62, 23);
-            this.buConnect.TabIndex = 18;
-            this.buConnect.Text = "Connect";
-            this.buConnect.UseVisualStyleBackColor = true;
-            this.buConnect.Click += new System.EventHandler(this.buConnect_Click);
-            // 
-            // lkAll
-            // 
-            this.lkAll.AutoSize = true;
-            this.lkAll.Location = new System.Drawing.Point(117, 64);
-            this.lkAll.Name = "lkAll";
-            this.lkAll.Size = new System.Drawing.Size(23, 12);
-            this.lkAll.TabIndex = 19;
-            this.lkAll.TabStop = true;
-            this.lkAll.Text = "All";
-            this.lkAll.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lkAll_LinkClicked);
-            // 
-            // lkClearAll
-            // 
-            this.lkClearAll.AutoSize = true;
-            this.lkClearAll.Location = new System.Drawing.Point(141, 64);
-            this.lkClearAll.Name = "lkClearAll";
-            this.lkClearAll.Size = new System.Drawing.Size(35, 12);
-            this.lkClearAll.TabIndex = 20;
-            this.lkClearAll.TabStop = true;
-            this.lkClearAll.Text = "Clear";
-            this.lkClearAll.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lkClearAll_LinkClicked);
-            // 
-            // chkTableList
-            // 
-            this.chkTableList.CheckOnClick = true;
-            this.chkTableList.FormattingEnabled = true;
-            this.chkTableList.Location = new System.Drawing.Point(117, 79);
-            this.chkTableList.Name = "chkTableList";
-            this.chkTableList.Size = new System.Drawing.Size(394, 164);
-            this.chkTableList.TabIndex = 21;
-            this.chkTableList.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.chkTableList_ItemCheck);
-            // 
-            // combDataBaseType
-            // 
-            this.combDataBaseType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.combDataBaseType.FormattingEnabled = true;
-            this.combDataBaseType.Location = new System.Drawing.Point(117, 12);
-            this.combDataBaseType.Name = "combDataBaseType";
-            this.combDataBaseType.Size = new System.Drawing.Size(121, 20);
-            this.combDataBaseType.TabIndex = 22;
-            this.combDataBaseType.SelectedValueChanged += new System.EventHandler(this.combDataBaseType_SelectedValueChanged);
-            // 
-            // pictureBox1
-            // 
-            this.pictureBox1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.pictureBox1.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.pictureBox1.Image = ((System.Drawing.Image)(resources.GetObject("pictureBox1.Image")));
-            this.pictureBox1.Location = new System.Drawing.Point(350, 280);
-            this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new System.Drawing.Size(161, 42);
-            this.pictureBox1.TabIndex = 23;
-            this.pictureBox1.TabStop = false;
-            this.pictureBox1.Click += new System.EventHandler(this.pictureBox1_Click);
-            // 
-            // linkLabel1
-            // 
-            this.linkLabel1.AutoSize = true;
-            this.linkLabel1.Font = new System.Drawing.Font("Verdana", 10.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.linkLabel1.Location = new System.Drawing.Point(465, 11);
-            this.linkLabel1.Name = "linkLabel1";
-            this.linkLabel1.Size = new System.Drawing.Size(46, 17);
-            this.linkLabel1.TabIndex = 24;
-            this.linkLabel1.TabStop = true;
-            this.linkLabel1.Text = "Help?";
-            this.linkLabel1.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
-            // 
-            // FenmeRex
-            // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(534, 337);
-            this.Controls.Add(this.linkLabel1);
-            this.Controls.Add(this.pictureBox1);
-            this.Controls.Add(this.combDataBaseType);
-            this.Controls.Add(this.chkTableList);
-            this.Controls.Add(this.lkClearAll);
-            this.Controls.Add(this.lkAll);
-            this.Controls.Add(this.buConnect);
-            this.Controls.Add(this.btBrowse);
-            this.Controls.Add(this.btGo);
-            this.Controls.Add(this.label5);
-            this.Controls.Add(this.label4);
-            this.Controls.Add(this.label3);
-            this.Controls.Add(this.combTemplate);
-            this.Controls.Add(this.tbSavePath);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.combConnection);
-            this.Controls.Add(this.label1);
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
-            this.MaximizeBox = false;
-            this.Name = "FenmeRex";
-            this.Text = "FenmeRex v1.3.0";
-            this.Load += new System.EventHandler(this.FenmeRex_Load);
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
-            this.ResumeLayout(false);
-            this.PerformLayout();
+            // Starts from every table read on connect, then removes the unchecked ones, so
+            // TableList keeps the connect order.
+            foreach (TableEntity Item in _TableList)
+            {
+                TableList.Add(Item);
+            }
+
+
+            List<string> TableCode = new List<string>();
+            //计算出没有被选中的表
+            for (int i = 0; i < chkTableList.Items.Count; i++)
+            {
+                // Items are compared as strings, so two tables with the same TableCode would both
+                // count as checked or unchecked together.
+                if (!chkTableList.CheckedItems.Contains(chkTableList.Items[i]))
+                {
+                    TableCode.Add(chkTableList.Items[i].ToString());
+                }
+            }
+            //把没选中的表清理
+            for (int i = 0; i < TableCode.Count; i++)
+            {
+                int j = 0;
+                foreach (TableEntity Item in TableList)
+                {
+                    if (Item.TableCode == TableCode[i])
+                    {
+                        // Only the first match is removed and the loop breaks at once; removing
+                        // inside a foreach and continuing would throw because the list changed.
+                        TableList.RemoveAt(j);
+                        break;
+                    }
+                    j++;
+                }
+            }
 
         }
 
-        #endregion
+        /// <summary>
+        /// Browse按钮处理
+        /// </summary>
+        private void btBrowse_Click(object sender, EventArgs e)
+        {
+            if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
+            {
+                tbSavePath.Text = folderBrowserDialog1.SelectedPath;
+            }
+        }
 
-        private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.ComboBox combConnection;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.TextBox tbSavePath;
-        private System.Windows.Forms.ComboBox combTemplate;
-        private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.Label label4;
-        private System.Windows.Forms.Label label5;
-        private System.Windows.Forms.Button btGo;
-        private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog1;
-        private System.Windows.Forms.Button btBrowse;
-        private System.Windows.Forms.Button buConnect;
-        private System.Windows.Forms.LinkLabel lkAll;
-        private System.Windows.Forms.LinkLabel lkClearAll;
-        private System.Windows.Forms.CheckedListBox chkTableList;
-        private System.Windows.Forms.ComboBox combDataBaseType;
-        private System.Windows.Forms.PictureBox pictureBox1;
-        private System.Windows.Forms.LinkLabel linkLabel1;
+        private void buConnect_Click(object sender, EventArgs e)
+        {
+            if (combConnection.Text.Trim() == "")
+            {
+                MessageBox.Show("Please Input Connection!", "Alert");
+                return;
+            }
+            string Error = "";
+            // The table list is rebound only on success; on failure the checkbox list stays
+            // cleared by InitDataTable.
+            if (!InitDataTable(out Error))
+            {
+                MessageBox.Show(Error, "Connection DataBase Error!");
+                return;
+            }
+            BindTableList();
+        }
+
+        private bool InitDataTable(out string Error)
+        {
+            chkTableList.Items.Clear();
+            Error = "";
+            bool ajaxInit = true;
+            try
+            {
+                _DataBaseCode = "";
+                // _DataBaseCode is reset first so a failed lookup leaves it empty rather than
+                // holding the previous database. The type name shown in the combo is mapped
+                // through Common.DataBaseList, so every listed type needs an entry there.
+                _TableList = new DBHelp().GetDataBaseTable(combConnection.Text.Trim(), Common.DataBaseList[combDataBaseType.SelectedItem.ToString().Trim()].ToString(), out _DataBaseCode);
+            }
+            catch (System.Exception ex)
+            {
+                Error = ex.ToString();
+                ajaxInit = false;
+            }
+            return ajaxInit;
+        }
+
+        private void BindTableList()
+        {
+            //绑定到界面
+            foreach (TableEntity Item in _TableList)
+            {
+                chkTableList.Items.Add(string.Format("{0}", Item.TableCode));
+            }
+
+            lkAll.Enabled = true;
+            lkClearAll.Enabled = true;
+            SelectAll();
+            btGo.Enabled = true;
+        }
+
+        private void lkAll_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            SelectAll();
+        }
+
+        private void SelectAll()
+        {
+            for (int i = 0; i < chkTableList.Items.Count; i++)
+            {
+                chkTableList.SetItemChecked(i, true);
+            }
+        }
+
+        private void ClearAll()
+        {
+            for (int i = 0; i < chkTableList.Items.Count; i++)
+            {
+                chkTableList.SetItemChecked(i, false);
+            }
+        }
+
+        private void lkClearAll_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            ClearAll();
+        }
+
+        private void combConnection_SelectedValueChanged(object sender, EventArgs e)
+        {
+            // Changing connection invalidates the listed tables, so Go and the select links stay
+            // disabled until Connect succeeds again.
+            chkTableList.Items.Clear();
+            lkClearAll.Enabled = false;
+            lkAll.Enabled = false;
+            btGo.Enabled = false;
+        }
+
+        private void combDataBaseType_SelectedValueChanged(object sender, EventArgs e)
+        {
+            chkTableList.Items.Clear();
+            lkClearAll.Enabled = false;
+            lkAll.Enabled = false;
+            btGo.Enabled = false;
+            // Connect starts disabled in the designer and is only enabled once a database type has
+            // been chosen.
+            buConnect.Enabled = true;
+        }
+
+        private void pictureBox1_Click(object sender, EventArgs e)
+        {
+            ProcessStartInfo startinfo = new ProcessStartInfo("IExplore.exe");
+            startinfo.Arguments = @"www.vendor.example";
+            Process process = new Process();
+            process.StartInfo = startinfo;
+            process.Start();
+            process.Dispose();
+        }
+
+        /// <summary>
+        /// 初始化本地配置
+        /// </summary>
+        private void InitConfig()
+        {
+            FileInfo fi = new FileInfo(InitPath);
+            if (fi.Exists)
+            {
+                DataSet ds = new DataSet();
+                ds.ReadXml(InitPath);
+                // Only the first row of the root table is read; a file missing any of these four
+                // elements throws here on load.
+                combDataBaseType.Text = ds.Tables["root"].DefaultView[0]["DataBaseType"].ToString();
+                tbSavePath.Text = ds.Tables["root"].DefaultView[0]["SavePath"].ToString();
+                combConnection.Text = ds.Tables["root"].DefaultView[0]["Connection"].ToString();
+                combTemplate.Text = ds.Tables["root"].DefaultView[0]["Template"].ToString();
+            }
+        }
+
+        /// <summary>
+        /// 保存初始化配置
+        /// </summary>
+        private void SaveInitConfig()
+        {
+            StringBuilder oStr = new StringBuilder();
+            oStr.Append("<?xml version=\"1.0\" encoding=\"utf-8\" ?>");
+            oStr.Append("<root>");
+            // Each value is escaped so characters such as ampersand or angle brackets in a
+            // connection string do not break the XML read back by InitConfig.
+            oStr.AppendFormat("<DataBaseType>{0}</DataBaseType>", System.Security.SecurityElement.Escape(combDataBaseType.Text.Trim()));
+            oStr.AppendFormat("<SavePath>{0}</SavePath>", System.Security.SecurityElement.Escape(tbSavePath.Text.Trim()));
+            oStr.AppendFormat("<Connection>{0}</Connection>", System.Security.SecurityElement.Escape(combConnection.Text.Trim()));
+            oStr.AppendFormat("<Template>{0}</Template>", System.Security.SecurityElement.Escape(combTemplate.Text.Trim()));
+            oStr.Append("</root>");
+            Common.WriteFile(oStr.ToString(), InitPath);
+        }
+
+        private string InitPath
+        {
+            // BaseDirectory already ends with a separator, so the result holds a doubled
+            // backslash, which Windows path handling accepts.
+            get { return AppDomain.CurrentDomain.BaseDirectory + @"\InitData.xml"; }
+        }
+
+        private void combTemplate_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            #region 权限管理代码模版
+            // For this template, tables without an identity column are unchecked as soon as it is
+            // chosen, since the code generator needs an auto ID field.
+            if (combTemplate.Text == "Build FrameWork Code (Chinese) TemplateEngine")
+            {
+                if (_TableList == null)
+                    return;
+                foreach (TableEntity tempTable in _TableList)
+                {
+                    if (!tempTable.IsIdentity)
+                    {
+                        int tempIndex = chkTableList.Items.IndexOf(tempTable.TableCode);
+                        if (tempIndex >= 0)
+                            chkTableList.SetItemChecked(tempIndex, false);
+                    }
+                }
+                
+            }
+            #endregion
+        }
+
+        private void chkTableList_ItemCheck(object sender, ItemCheckEventArgs e)
+        {
+            #region 权限管理代码模版
+            if (combTemplate.Text == "Build FrameWork Code (Chinese) TemplateEngine")
+            {
+                // ItemCheck fires before the check state changes, so setting NewValue here blocks
+                // the change; views are exempt from the identity rule.
+                string tempTableCode = chkTableList.Items[e.Index].ToString();
+
+                foreach (TableEntity tempTable in _TableList)
+                {
+                    if (!tempTable.IsIdentity)
+                    {
+                        if (!tempTable.IsView)
+                        {
+                            if (tempTable.TableCode == tempTableCode)
+                            {
+                                // This also fires for unchecking, so an unchecked non-identity
+                                // table is simply kept unchecked and the message still shows.
+                                e.NewValue = CheckState.Unchecked;
+                                MessageBox.Show(tempTable.TableCode + "此表不存在自动ID字段,无法生成代码!", "无法选中");
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+            #endregion
+        }
+
+        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+           ProcessStartInfo startinfo = new ProcessStartInfo("IExplore.exe");
+            startinfo.Arguments = @"framework.vendor.example/help/?FenmeRex.htm";
+            Process process = new Process();
+            process.StartInfo = startinfo;
+            process.Start();
+            process.Dispose();
+         
+        }
     }
 }
