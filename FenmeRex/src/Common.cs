@@ -30,16 +30,16 @@ namespace FenmeRex
         /// </summary>
         public List<String> GetConnList()
         {
-            List<String> lstTemplate = new List<string>();
+            List<String> lstConnection = new List<string>();
 
             // The Item table holds connection, template and database rows together, and each list
             // picks its own rows by which parent id column is 0.
             foreach (DataRow dr in _GetConfig.Tables["Item"].Select("Connection_ID=0"))
             {
-                lstTemplate.Add(dr["ConnSql"].ToString());
+                lstConnection.Add(dr["ConnSql"].ToString());
             }
 
-            return lstTemplate; ;
+            return lstConnection;
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace FenmeRex
                 lstTemplate.Add(key);
             }
 
-            return lstTemplate; ;
+            return lstTemplate;
         }
 
         /// <summary>
@@ -64,16 +64,16 @@ namespace FenmeRex
         /// </summary>
         public List<String> GetDataBaseList()
         {
-            List<String> lstTemplate = new List<string>();
+            List<String> lstDataBase = new List<string>();
 
             // Hashtable order is unspecified, so the order of database names may change between
             // runs.
             foreach (string key in DataBaseList.Keys)
             {
-                lstTemplate.Add(key);
+                lstDataBase.Add(key);
             }
 
-            return lstTemplate; ;
+            return lstDataBase;
         }
 
         /// <summary>
@@ -122,15 +122,15 @@ namespace FenmeRex
         {
             get
             {
-                Hashtable tempSortedList = new Hashtable();
+                Hashtable tempHashTable = new Hashtable();
 
                 foreach (DataRow dr in _GetConfig.Tables["Item"].Select("DataBase_ID=0"))
                 {
                     // A repeated DBName makes Add throw ArgumentException.
-                    tempSortedList.Add(dr["DBName"].ToString(), dr["typeName"].ToString());
+                    tempHashTable.Add(dr["DBName"].ToString(), dr["typeName"].ToString());
                 }
 
-                return tempSortedList;
+                return tempHashTable;
             }
         }
         #endregion
@@ -154,10 +154,10 @@ namespace FenmeRex
                 // close the file even when writing fails.
                 using (FileStream stream = new FileStream(FilePath, FileMode.Create, FileAccess.ReadWrite))
                 // Encoding.UTF8 writes a byte order mark at the start of the file.
-                using (StreamWriter wirter = new StreamWriter(stream, Encoding.UTF8))
+                using (StreamWriter writer = new StreamWriter(stream, Encoding.UTF8))
                 {
-                    wirter.Write(FileTxt);
-                    wirter.Flush();
+                    writer.Write(FileTxt);
+                    writer.Flush();
                 }
                 BackBool = true;
             }
