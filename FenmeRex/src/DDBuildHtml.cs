@@ -15,7 +15,7 @@ namespace FenmeRex
         /// <returns></returns>
         public bool BuildFile(List<TableEntity> TableList, string DataBaseCode, string TemplateUrl, string SavePath)
         {
-            bool AjaxBuild = false;
+            bool result = false;
             try
             {
                 //加载模版
@@ -46,7 +46,7 @@ namespace FenmeRex
                 Common.WriteFile(oTemplateLeft.ToString(), SavePath + @"\left.htm");
                 Common.WriteFile(oTemplateTable.ToString(), SavePath + @"\Table.htm");
                 #endregion
-                AjaxBuild = true;
+                result = true;
             }
             catch (Exception Ex)
             {
@@ -54,7 +54,7 @@ namespace FenmeRex
                 // own failure message follows this one.
                 System.Windows.Forms.MessageBox.Show(Ex.ToString(), "FenmeRex Error");
             }
-            return AjaxBuild;
+            return result;
         }
     }
 

@@ -80,9 +80,9 @@ namespace FenmeRex
             //获得生成器
             IBuildFile Build = (IBuildFile)System.Activator.CreateInstance("FenmeRex", string.Format("FenmeRex.{0}", Common.TemplatetypeNameList[combTemplate.Text].ToString())).Unwrap();
             //调用生成器
-            bool AjaxBuild = Build.BuildFile(TableList, _DataBaseCode, combTemplate.Text, tbSavePath.Text);
+            bool Built = Build.BuildFile(TableList, _DataBaseCode, combTemplate.Text, tbSavePath.Text);
             //提示用户
-            if (AjaxBuild)
+            if (Built)
             {
                 MessageBox.Show("Create Document succeed!", "Alert");
                 //保存初始化配置文件
@@ -169,7 +169,7 @@ namespace FenmeRex
         {
             chkTableList.Items.Clear();
             Error = "";
-            bool ajaxInit = true;
+            bool connected = true;
             try
             {
                 _DataBaseCode = "";
@@ -181,9 +181,9 @@ namespace FenmeRex
             catch (System.Exception ex)
             {
                 Error = ex.ToString();
-                ajaxInit = false;
+                connected = false;
             }
-            return ajaxInit;
+            return connected;
         }
 
         private void BindTableList()
