@@ -53,7 +53,7 @@ namespace FenmeRex
             template.SetAttribute("DateTime", DateTime.Now);
             // The converted list is built once and shared by all the provider, facade and web
             // templates. Every one of them sees the same column classification.
-            List<TableEntityToNet> tableentitytonetList = ConverToTableEntityToNet(TableList);
+            List<TableEntityToNet> tableentitytonetList = ConvertToTableEntityToNet(TableList);
             template.SetAttribute("TableEntityToNets", tableentitytonetList);
             Common.WriteFile(template.ToString(), string.Format("{0}\\FrameWork\\Data\\DataProvider.cs", SavePath));
             // Templates are reused, so their attributes are cleared after each render. In
@@ -165,7 +165,7 @@ namespace FenmeRex
         /// the identity columns, the key columns and the non-identity columns side by side, so
         /// templates can choose the set they need.
         /// </summary>
-        private List<TableEntityToNet> ConverToTableEntityToNet(List<TableEntity> list)
+        private List<TableEntityToNet> ConvertToTableEntityToNet(List<TableEntity> list)
         {
             List<TableEntityToNet> rList = new List<TableEntityToNet>();
             TableEntityToNet te;
@@ -256,7 +256,7 @@ namespace FenmeRex
                 template.SetAttribute("DateTime", DateTime.Now);
                 template.SetAttribute("TableName", t.TableName);
                 template.SetAttribute("TableCode", t.TableCode);
-                // Columns are converted again here, separately from ConverToTableEntityToNet. This
+                // Columns are converted again here, separately from ConvertToTableEntityToNet. This
                 // template receives only the full column list, not the identity or key subsets.
                 List<TableColumeToNet> TableColumeToNetList = ConvertToTableColumeToNet(t.TableColume);
                 template.SetAttribute("TableColumeToNet", TableColumeToNetList);
@@ -828,84 +828,84 @@ namespace FenmeRex
         /// </summary>
         private void ConvertToColumeToSql(TableColumeToSql tc)
         {
-            string netColumetype = tc.Colume_Type;
+            string sqlColumetype = tc.Colume_Type;
             // Types not listed below default to the SQL literal '' and keep their own type name.
-            string netDefaultValue = "''";
+            string sqlDefaultValue = "''";
             switch (tc.Colume_Type)
             {
                 case "bit":
-                    netDefaultValue = "0";
+                    sqlDefaultValue = "0";
                     break;
                 case "int":
-                    netDefaultValue = "0";
+                    sqlDefaultValue = "0";
                     break;
                 case "smallint":
-                    netDefaultValue = "0";
+                    sqlDefaultValue = "0";
                     break;
                 case "tinyint":
-                    netDefaultValue = "0";
+                    sqlDefaultValue = "0";
                     break;
                 case "numeric":
-                    netDefaultValue = "0";
+                    sqlDefaultValue = "0";
                     // numeric and decimal are both written out as numeric with precision and
                     // scale. For example, Length 18 and Scale 2 give "numeric (18,2)".
-                    netColumetype = string.Format("numeric ({0},{1})", tc.Colume_Length, tc.Colume_Scale);
+                    sqlColumetype = string.Format("numeric ({0},{1})", tc.Colume_Length, tc.Colume_Scale);
                     break;
                 case "decimal":
-                    netDefaultValue = "0";
-                    netColumetype = string.Format("numeric ({0},{1})", tc.Colume_Length, tc.Colume_Scale);
+                    sqlDefaultValue = "0";
+                    sqlColumetype = string.Format("numeric ({0},{1})", tc.Colume_Length, tc.Colume_Scale);
                     break;
                 case "money":
-                    netDefaultValue = "0";
+                    sqlDefaultValue = "0";
                     break;
                 case "smallmoney":
-                    netDefaultValue = "0";
+                    sqlDefaultValue = "0";
                     break;
                 case "float":
-                    netDefaultValue = "0";
+                    sqlDefaultValue = "0";
                     break;
                 case "real":
-                    netDefaultValue = "0";
+                    sqlDefaultValue = "0";
                     break;
                 case "datetime":
                     // Date columns get "getdate" as their default text.
-                    netDefaultValue = "getdate";
+                    sqlDefaultValue = "getdate";
                     break;
                 case "smalldatetime":
-                    netDefaultValue = "getdate";
+                    sqlDefaultValue = "getdate";
                     break;
                 case "char":
                     // Sized types get their length attached, so varchar with Length 50 becomes
                     // "varchar(50)".
-                    netColumetype = string.Format("{0}({1})", tc.Colume_Type, tc.Colume_Length);
+                    sqlColumetype = string.Format("{0}({1})", tc.Colume_Type, tc.Colume_Length);
                     break;
                 case "varchar":
-                    netColumetype = string.Format("{0}({1})", tc.Colume_Type, tc.Colume_Length);
+                    sqlColumetype = string.Format("{0}({1})", tc.Colume_Type, tc.Colume_Length);
                     break;
                 case "nchar":
-                    netColumetype = string.Format("{0}({1})", tc.Colume_Type, tc.Colume_Length);
+                    sqlColumetype = string.Format("{0}({1})", tc.Colume_Type, tc.Colume_Length);
                     break;
                 case "nvarchar":
-                    netColumetype = string.Format("{0}({1})", tc.Colume_Type, tc.Colume_Length);
+                    sqlColumetype = string.Format("{0}({1})", tc.Colume_Type, tc.Colume_Length);
                     break;
                 case "binary":
-                    netDefaultValue = "null";
-                    netColumetype = string.Format("{0}({1})", tc.Colume_Type, tc.Colume_Length);
+                    sqlDefaultValue = "null";
+                    sqlColumetype = string.Format("{0}({1})", tc.Colume_Type, tc.Colume_Length);
                     break;
                 case "varbinary":
-                    netDefaultValue = "null";
-                    netColumetype = string.Format("{0}({1})", tc.Colume_Type, tc.Colume_Length);
+                    sqlDefaultValue = "null";
+                    sqlColumetype = string.Format("{0}({1})", tc.Colume_Type, tc.Colume_Length);
                     break;
                 // image keeps its bare type name, because it takes no length.
                 case "image":
-                    netDefaultValue = "null";
+                    sqlDefaultValue = "null";
                     break;
                 case "bigint":
-                    netDefaultValue = "0";
+                    sqlDefaultValue = "0";
                     break;
             }
-            tc.SqlColume_Type = netColumetype;
-            tc.SqlColume_DefaultValue = netDefaultValue;
+            tc.SqlColume_Type = sqlColumetype;
+            tc.SqlColume_DefaultValue = sqlDefaultValue;
         }
     }
 }
