@@ -107,7 +107,7 @@ namespace FenmeRex
             string StoreProcedureTemplate = TemplateDir + @"Sql\StoreProcedure.htm";
             string xmlSqlTableCol = "";
             StringBuilder resultBuilder = new StringBuilder();
-            TableEntitySql tableEntitySml;
+            TableEntitySql tableEntitySql;
 
             #region 生成Sql文件
             foreach (TableEntity tableEntity in TableList)
@@ -115,23 +115,23 @@ namespace FenmeRex
                 // Views are skipped, so no stored procedures are generated for them.
                 if (!tableEntity.IsView)
                 {
-                    tableEntitySml = new TableEntitySql();
-                    tableEntitySml.NameSpace = NameSpace;
+                    tableEntitySql = new TableEntitySql();
+                    tableEntitySql.NameSpace = NameSpace;
                     // Each table gets its own timestamp here. In ConvertToTableEntityNets, all
                     // tables share one timestamp.
-                    tableEntitySml.DateTime = DateTime.Now.ToString();
-                    tableEntitySml.TableName = tableEntity.TableName;
-                    tableEntitySml.TableCode = tableEntity.TableCode;
+                    tableEntitySql.DateTime = DateTime.Now.ToString();
+                    tableEntitySql.TableName = tableEntity.TableName;
+                    tableEntitySql.TableCode = tableEntity.TableCode;
                     // TableColume must be filled first, because the three filtered lists below are
                     // derived from it.
-                    tableEntitySml.TableColume = ConvertToTableColumeToSql(tableEntity.TableColume);
-                    tableEntitySml.TableColumeToSql_Identity = TableColumeToSql_Identity(tableEntitySml.TableColume);
+                    tableEntitySql.TableColume = ConvertToTableColumeToSql(tableEntity.TableColume);
+                    tableEntitySql.TableColumeToSql_Identity = TableColumeToSql_Identity(tableEntitySql.TableColume);
                     // This list is empty when the only key is the identity column. See
                     // TableColumeToSql_Key.
-                    tableEntitySml.TableColumeToSql_Key = TableColumeToSql_Key(tableEntitySml.TableColume);
-                    tableEntitySml.TableColumeToSql_NoIdentity = TableColumeToSql_NoIdentity(tableEntitySml.TableColume);
+                    tableEntitySql.TableColumeToSql_Key = TableColumeToSql_Key(tableEntitySql.TableColume);
+                    tableEntitySql.TableColumeToSql_NoIdentity = TableColumeToSql_NoIdentity(tableEntitySql.TableColume);
 
-                    xmlSqlTableCol = Serialize<TableEntitySql>(tableEntitySml);
+                    xmlSqlTableCol = Serialize<TableEntitySql>(tableEntitySql);
 
                     resultBuilder.Append(xslt(StoreProcedureTemplate, xmlSqlTableCol));
                 }
@@ -159,16 +159,16 @@ namespace FenmeRex
         {
             string xslFileCS = TemplateDir + @"FrameWork\Components\Components" + ".htm";
             string xmlFileCS = "";
-            string inputXsl = "";
+            string outputCode = "";
 
             // Writes one entity file per table or view, named after TableCode plus "Entity". For
             // example, TableCode Orders produces OrdersEntity.cs.
             foreach (TableEntityNet TableNet in TableList.TableNames)
             {
                 xmlFileCS = Serialize<TableEntityNet>(TableNet);
-                inputXsl = xslt(xslFileCS, xmlFileCS);
+                outputCode = xslt(xslFileCS, xmlFileCS);
 
-                Common.WriteFile(inputXsl, string.Format(@"{0}\FrameWork\Components\{1}Entity.cs", SavePath, TableNet.TableCode));
+                Common.WriteFile(outputCode, string.Format(@"{0}\FrameWork\Components\{1}Entity.cs", SavePath, TableNet.TableCode));
             }
         }
         #endregion
@@ -183,22 +183,22 @@ namespace FenmeRex
             // All four outputs are produced from the same serialized TableEntityNets document.
             // Only the template differs.
             string xslFileCS = templateDir + @"FrameWork\Data\DataProvider" + ".htm";
-            string inputXsl = xslt(xslFileCS, xmlTableList);
-            Common.WriteFile(inputXsl, string.Format(@"{0}\FrameWork\Data\DataProvider.cs", savePath));
+            string outputCode = xslt(xslFileCS, xmlTableList);
+            Common.WriteFile(outputCode, string.Format(@"{0}\FrameWork\Data\DataProvider.cs", savePath));
 
             xslFileCS = templateDir + @"FrameWork\Data\AccessDataProvider" + ".htm";
-            inputXsl = xslt(xslFileCS, xmlTableList);
-            Common.WriteFile(inputXsl, string.Format(@"{0}\FrameWork\Data\AccessDataProvider.cs", savePath));
+            outputCode = xslt(xslFileCS, xmlTableList);
+            Common.WriteFile(outputCode, string.Format(@"{0}\FrameWork\Data\AccessDataProvider.cs", savePath));
 
             xslFileCS = templateDir + @"FrameWork\Data\SqlDataProvider" + ".htm";
-            inputXsl = xslt(xslFileCS, xmlTableList);
-            Common.WriteFile(inputXsl, string.Format(@"{0}\FrameWork\Data\SqlDataProvider.cs", savePath));
+            outputCode = xslt(xslFileCS, xmlTableList);
+            Common.WriteFile(outputCode, string.Format(@"{0}\FrameWork\Data\SqlDataProvider.cs", savePath));
 
             xslFileCS = templateDir + @"FrameWork\BusinessFacade" + ".htm";
-            inputXsl = xslt(xslFileCS, xmlTableList);
+            outputCode = xslt(xslFileCS, xmlTableList);
             // The namespace is part of the file name. For example, namespace Shop produces
             // FrameWork\BusinessFacadeShop.cs.
-            Common.WriteFile(inputXsl, string.Format(@"{0}\FrameWork\BusinessFacade" + NameSpace + ".cs", savePath));
+            Common.WriteFile(outputCode, string.Format(@"{0}\FrameWork\BusinessFacade" + NameSpace + ".cs", savePath));
         }
         #endregion
 
@@ -213,7 +213,7 @@ namespace FenmeRex
         {
             string xmlFileCS = "";
             string xslFileCS;
-            string inputXsl;
+            string outputCode;
 
             foreach (TableEntityNet TableNet in TableNets.TableNames)
             {
@@ -221,29 +221,29 @@ namespace FenmeRex
                 // Every table and view gets its own folder named after TableCode, holding a
                 // web.config and a Default page.
                 xslFileCS = templateDir + @"FrameWorkWeb\Web" + ".htm";
-                inputXsl = xslt(xslFileCS, xmlFileCS);
-                Common.WriteFile(inputXsl, string.Format(@"{0}\FrameWork.Web\{1}\web.config", savePath, TableNet.TableCode));
+                outputCode = xslt(xslFileCS, xmlFileCS);
+                Common.WriteFile(outputCode, string.Format(@"{0}\FrameWork.Web\{1}\web.config", savePath, TableNet.TableCode));
 
                 // Manager pages are generated for tables only. Views get just web.config and the
                 // Default listing page.
                 if (!TableNet.IsView)
                 {
                     xslFileCS = templateDir + @"FrameWorkWeb\Manageraspxcs" + ".htm";
-                    inputXsl = xslt(xslFileCS, xmlFileCS);
-                    Common.WriteFile(inputXsl, string.Format(@"{0}\FrameWork.Web\{1}\Manager.aspx.cs", savePath, TableNet.TableCode));
+                    outputCode = xslt(xslFileCS, xmlFileCS);
+                    Common.WriteFile(outputCode, string.Format(@"{0}\FrameWork.Web\{1}\Manager.aspx.cs", savePath, TableNet.TableCode));
 
                     xslFileCS = templateDir + @"FrameWorkWeb\Manageraspx" + ".htm";
-                    inputXsl = xslt(xslFileCS, xmlFileCS);
-                    Common.WriteFile(inputXsl, string.Format(@"{0}\FrameWork.Web\{1}\Manager.aspx", savePath, TableNet.TableCode));
+                    outputCode = xslt(xslFileCS, xmlFileCS);
+                    Common.WriteFile(outputCode, string.Format(@"{0}\FrameWork.Web\{1}\Manager.aspx", savePath, TableNet.TableCode));
                 }
 
                 xslFileCS = templateDir + @"FrameWorkWeb\Defaultaspxcs" + ".htm";
-                inputXsl = xslt(xslFileCS, xmlFileCS);
-                Common.WriteFile(inputXsl, string.Format(@"{0}\FrameWork.Web\{1}\Default.aspx.cs", savePath, TableNet.TableCode));
+                outputCode = xslt(xslFileCS, xmlFileCS);
+                Common.WriteFile(outputCode, string.Format(@"{0}\FrameWork.Web\{1}\Default.aspx.cs", savePath, TableNet.TableCode));
 
                 xslFileCS = templateDir + @"FrameWorkWeb\Defaultaspx" + ".htm";
-                inputXsl = xslt(xslFileCS, xmlFileCS);
-                Common.WriteFile(inputXsl, string.Format(@"{0}\FrameWork.Web\{1}\Default.aspx", savePath, TableNet.TableCode));
+                outputCode = xslt(xslFileCS, xmlFileCS);
+                Common.WriteFile(outputCode, string.Format(@"{0}\FrameWork.Web\{1}\Default.aspx", savePath, TableNet.TableCode));
             }
         }
         #endregion
@@ -476,7 +476,7 @@ namespace FenmeRex
         {
             string NetType = tc.Colume_Type;
             string DefaultValue = "\"\""; //默认值
-            string DefaultCode = "";
+            string SqlDbType = "";
             string OleDbType = "";
             string OracleDbType = "";
             string TitleValidator = "";
@@ -489,8 +489,8 @@ namespace FenmeRex
             // Name like '%{0}%' ", Common.inSQL(Name_Value)); }
             string SearchLike = string.Format("\r\nif ({0}_Value != string.Empty)\r\n{{\r\n    sb.AppendFormat(\" AND {0} like '%{{0}}%' \", Common.inSQL({0}_Value));\r\n}}", tc.Colume_Code);
             // The same pattern as an equality test through Convert.ToInt32. It is used only by
-            // bit, int, smallint and tinyint, and line 810 relies on that to pick the Int data
-            // type.
+            // bit, int, smallint and tinyint, and the identity sink at the end of this method
+            // relies on that to pick the Int data type.
             string SearchEqual = string.Format("\r\nif ({0}_Value != string.Empty)\r\n{{\r\n    sb.AppendFormat(\" AND {0} = {{0}} \", Convert.ToInt32({0}_Value));\r\n}}", tc.Colume_Code);
             switch (tc.Colume_Type)
             {
@@ -498,7 +498,7 @@ namespace FenmeRex
                     {
                         DefaultValue = "false";
                         NetType = "Boolean";
-                        DefaultCode = "Bit";
+                        SqlDbType = "Bit";
                         OleDbType = "Boolean";
                         OracleDbType = "Int32";
                         // Produces, for example, title="请输入Flag~1f:int!". The trailing "!" appears
@@ -518,7 +518,7 @@ namespace FenmeRex
                     {
                         DefaultValue = "0";
                         NetType = "Int32";
-                        DefaultCode = "Int";
+                        SqlDbType = "Int";
                         OleDbType = "Integer";
                         OracleDbType = "Int32";
                         TitleValidator = string.Format("title=\"请输入{0}~2147483648:int{1}\"", tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");
@@ -534,7 +534,7 @@ namespace FenmeRex
                     {
                         DefaultValue = "0";
                         NetType = "Int16";
-                        DefaultCode = "SmallInt";
+                        SqlDbType = "SmallInt";
                         OleDbType = "SmallInt";
                         OracleDbType = "Int16";
                         TitleValidator = string.Format("title=\"请输入{0}~32767:int{1}\"", tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");
@@ -550,7 +550,7 @@ namespace FenmeRex
                     {
                         DefaultValue = "0";
                         NetType = "Byte";
-                        DefaultCode = "TinyInt";
+                        SqlDbType = "TinyInt";
                         OleDbType = "TinyInt";
                         OracleDbType = "SByte";
                         TitleValidator = string.Format("title=\"请输入{0}~255:int{1}\"", tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");
@@ -595,14 +595,14 @@ namespace FenmeRex
                             {
                                 NetType = "Decimal";
                             }
-                            DefaultCode = "Decimal";
+                            SqlDbType = "Decimal";
                             OleDbType = "Decimal";
                             OracleDbType = "Double";
                         }
                         else
                         {
                             NetType = "Int64";
-                            DefaultCode = "BigInt";
+                            SqlDbType = "BigInt";
                             OleDbType = "BigInt";
                             OracleDbType = "Number";
                         }
@@ -634,14 +634,14 @@ namespace FenmeRex
                             {
                                 NetType = "Decimal";
                             }
-                            DefaultCode = "Decimal";
+                            SqlDbType = "Decimal";
                             OleDbType = "Decimal";
                             OracleDbType = "Double";
                         }
                         else
                         {
                             NetType = "Int64";
-                            DefaultCode = "BigInt";
+                            SqlDbType = "BigInt";
                             OleDbType = "BigInt";
                             OracleDbType = "Number";
                         }
@@ -660,7 +660,7 @@ namespace FenmeRex
                             DefaultValue = "0";
                         }
                         NetType = "Double";
-                        DefaultCode = "Money";
+                        SqlDbType = "Money";
                         OleDbType = "Currency";
                         OracleDbType = "Double";
                         TitleValidator = string.Format("title=\"请输入{0}~float{1}\"", tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");
@@ -680,7 +680,7 @@ namespace FenmeRex
                             DefaultValue = "0";
                         }
                         NetType = "Double";
-                        DefaultCode = "Money";
+                        SqlDbType = "Money";
                         OleDbType = "Currency";
                         OracleDbType = "Double";
                         TitleValidator = string.Format("title=\"请输入{0}~float{1}\"", tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");
@@ -700,7 +700,7 @@ namespace FenmeRex
                             DefaultValue = "0";
                         }
                         NetType = "Double";
-                        DefaultCode = "Float";
+                        SqlDbType = "Float";
                         OleDbType = "Double";
                         OracleDbType = "Double";
                         TitleValidator = string.Format("title=\"请输入{0}~float{1}\"", tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");
@@ -720,7 +720,7 @@ namespace FenmeRex
                             DefaultValue = "0";
                         }
                         NetType = "Single";
-                        DefaultCode = "Real";
+                        SqlDbType = "Real";
                         OleDbType = "Single";
                         OracleDbType = "Double";
                         TitleValidator = string.Format("title=\"请输入{0}~float{1}\"", tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");
@@ -733,7 +733,7 @@ namespace FenmeRex
                     {
                         DefaultValue = "DateTime.Now";
                         NetType = "DateTime";
-                        DefaultCode = "DateTime";
+                        SqlDbType = "DateTime";
                         OleDbType = "Date";
                         OracleDbType = "DateTime";
                         TitleValidator = string.Format("title=\"请输入{0}~datetime{1}\"", tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");
@@ -748,7 +748,7 @@ namespace FenmeRex
                     {
                         DefaultValue = "DateTime.Now";
                         NetType = "DateTime";
-                        DefaultCode = "SmallDateTime";
+                        SqlDbType = "SmallDateTime";
                         OleDbType = "Date";
                         OracleDbType = "DateTime";
                         TitleValidator = string.Format("title=\"请输入{0}~date{1}\"", tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");
@@ -760,7 +760,7 @@ namespace FenmeRex
                 case "char": //字符
                     {
                         NetType = "String";
-                        DefaultCode = "Char";
+                        SqlDbType = "Char";
                         OleDbType = "Char";
                         OracleDbType = "Char";
                         TitleValidator = string.Format("title=\"请输入{0}~{1}:{2}\"", tc.Colume_Name, tc.Colume_Length, tc.Colume_IsNullAble ? "" : "!");
@@ -774,7 +774,7 @@ namespace FenmeRex
                 case "varchar": //字符
                     {
                         NetType = "String";
-                        DefaultCode = "VarChar";
+                        SqlDbType = "VarChar";
                         OleDbType = "VarChar";
                         OracleDbType = "VarChar";
                         TitleValidator = string.Format("title=\"请输入{0}~{1}:{2}\"", tc.Colume_Name, tc.Colume_Length, tc.Colume_IsNullAble ? "" : "!");
@@ -788,7 +788,7 @@ namespace FenmeRex
                 case "text": //字符
                     {
                         NetType = "String";
-                        DefaultCode = "Text";
+                        SqlDbType = "Text";
                         OleDbType = "LongVarChar";
                         OracleDbType = "LongVarChar";
                         TitleValidator = string.Format("title=\"请输入{0}~{1}:{2}\"", tc.Colume_Name, tc.Colume_Length, tc.Colume_IsNullAble ? "" : "!");
@@ -802,7 +802,7 @@ namespace FenmeRex
                 case "nchar": //字符
                     {
                         NetType = "String";
-                        DefaultCode = "NChar";
+                        SqlDbType = "NChar";
                         OleDbType = "WChar";
                         OracleDbType = "NChar";
                         TitleValidator = string.Format("title=\"请输入{0}~{1}:{2}\"", tc.Colume_Name, tc.Colume_Length, tc.Colume_IsNullAble ? "" : "!");
@@ -816,7 +816,7 @@ namespace FenmeRex
                 case "nvarchar": //字符
                     {
                         NetType = "String";
-                        DefaultCode = "NVarChar";
+                        SqlDbType = "NVarChar";
                         OleDbType = "VarWChar";
                         OracleDbType = "NVarChar";
                         TitleValidator = string.Format("title=\"请输入{0}~{1}:{2}\"", tc.Colume_Name, tc.Colume_Length, tc.Colume_IsNullAble ? "" : "!");
@@ -830,7 +830,7 @@ namespace FenmeRex
                 case "ntext": //字符
                     {
                         NetType = "String";
-                        DefaultCode = "NText";
+                        SqlDbType = "NText";
                         OleDbType = "LongVarWChar";
                         OracleDbType = "LongVarChar";
                         TitleValidator = string.Format("title=\"请输入{0}~{1}:{2}\"", tc.Colume_Name, tc.Colume_Length, tc.Colume_IsNullAble ? "" : "!");
@@ -847,7 +847,7 @@ namespace FenmeRex
                     {
                         DefaultValue = "null";
                         NetType = "Byte[]";
-                        DefaultCode = "Binary";
+                        SqlDbType = "Binary";
                         OleDbType = "Binary";
                         OracleDbType = "Raw";
                         break;
@@ -856,7 +856,7 @@ namespace FenmeRex
                     {
                         DefaultValue = "null";
                         NetType = "Byte[]";
-                        DefaultCode = "VarBinary";
+                        SqlDbType = "VarBinary";
                         OleDbType = "VarBinary";
                         OracleDbType = "Raw";
                         break;
@@ -865,7 +865,7 @@ namespace FenmeRex
                     {
                         DefaultValue = "null";
                         NetType = "Byte[]";
-                        DefaultCode = "Image";
+                        SqlDbType = "Image";
                         OleDbType = "LongVarBinary";
                         OracleDbType = "LongRaw";
                         break;
@@ -874,7 +874,7 @@ namespace FenmeRex
                     {
                         DefaultValue = "0";
                         NetType = "Int64";
-                        DefaultCode = "BigInt";
+                        SqlDbType = "BigInt";
                         OleDbType = "BigInt";
                         OracleDbType = "Number";
                         TitleValidator = string.Format("title=\"请输入{0}~9223372036854775807:int{1}\"", tc.Colume_Name, tc.Colume_IsNullAble ? "" : "!");
@@ -889,7 +889,7 @@ namespace FenmeRex
             // overwrites the values pre-set by the caller.
             tc.NetColume_Type = NetType;
             tc.NetColume_DefaultValue = DefaultValue;
-            tc.NetColume_SqlDbType = DefaultCode;
+            tc.NetColume_SqlDbType = SqlDbType;
             tc.NetColume_OleDbType = OleDbType;
             tc.NetColume_OracleDbType = OracleDbType;
             tc.ScriptCheckTitle = TitleValidator;
@@ -1141,13 +1141,13 @@ namespace FenmeRex
         /// 写文件
         /// </summary>
         /// <param name="xsl_name">模板文件</param>
-        /// <param name="xml_name">写入数据</param>
-        private string xslt(string xsl_name, string xml_name)
+        /// <param name="xml_text">写入数据</param>
+        private string xslt(string xsl_name, string xml_text)
         {
             StringWriter sw = new StringWriter();
 
             XmlDocument xmldoc = new XmlDocument();
-            xmldoc.LoadXml(xml_name);
+            xmldoc.LoadXml(xml_text);
             XslCompiledTransform resulttransform = new XslCompiledTransform();
 
             resulttransform.Load(xsl_name);
@@ -1178,8 +1178,7 @@ namespace FenmeRex
             get
             {
                 // The settings file lives beside the executable.
-                string preTemplate = AppDomain.CurrentDomain.BaseDirectory + @"\DDBuildFrameWorkTemplateEngine.xml";
-                return preTemplate;
+                return AppDomain.CurrentDomain.BaseDirectory + @"\DDBuildFrameWorkTemplateEngine.xml";
             }
         }
 
