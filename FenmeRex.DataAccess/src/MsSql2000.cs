@@ -137,7 +137,7 @@ namespace FenmeRex.DataAccess
                 {
                     TableEntity = new TableEntity();
                     TableEntity.DataBaseCode = dr["DatabaseName"].ToString();
-                    TableEntity.TableCode = dr["表名"].ToString(); ;
+                    TableEntity.TableCode = dr["表名"].ToString();
                     //让表的注释和表名保持一致
                     if (dr["表说明"].ToString() == "")
                     {
